@@ -76,7 +76,7 @@ namespace TransmitterLib
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void writeGeneralLog(string text, bool clear)
         {
-
+            SetLogText(text, clear);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

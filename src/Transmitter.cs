@@ -40,7 +40,6 @@ namespace TransmitterLib
             _port.WriteBufferSize = 1024;
             _port.ReadTimeout = 500;
             _port.WriteTimeout = 500;
-            _port.DiscardNull = false;
         }
        
         public bool openPort()

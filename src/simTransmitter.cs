@@ -7,8 +7,6 @@ using System.IO.Ports;
 
 using Utils;
 
-using CarParkCentralApp;
-
 namespace TransmitterLib
 {
     /// <summary>
@@ -28,7 +26,7 @@ namespace TransmitterLib
         private int _headerByteCount;
         private bool _packetStarted;
         private bool _resending;
-        private iTransmitterListener _listener;
+        private iComTransmitterListener _listener;
         private int _packetByteCount = 0;
         private int _errorCount;
         private SerialPort _port;
@@ -51,7 +49,6 @@ namespace TransmitterLib
             {
                 SerialPort withBlock = _port;
                 withBlock.DataReceived += new SerialDataReceivedEventHandler(this.portTestReceive_DataReceived);
-                withBlock.DiscardNull = false;
                 withBlock.ReadBufferSize = 1024;
                 withBlock.WriteBufferSize = 1024;
                 // A short read timeout keeps ReadByte from holding the DataReceived thread when

@@ -1,0 +1,8 @@
+namespace TransmitterLib
+{
+    // Implemented by the host program, which shows or hides the log window
+    public interface iLoggerListener
+    {
+        void toggleLog();
+    }
+}
