@@ -8,16 +8,16 @@ using System.Windows.Forms;
 using TransmitterLib;
 
 // The host program's part in the tests: a shown Form holding the control, and the listener it hands in
-class Host : Form, iComTransmitterListener
+class Host : Form, iComTransmitterListener, iLoggerListener
 {
     public TransmitterGUI gui = new TransmitterGUI();
     public List<string> alerts = new List<string>();
     public byte[] data = new byte[0];
     public bool nostart;
-    public int startbyte;
     public int sendDataCalls;
     public int completes;
     public string config;
+    public int toggles;
     HashSet<Form> seen = new HashSet<Form>();
     System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
 
@@ -26,9 +26,25 @@ class Host : Form, iComTransmitterListener
         Controls.Add(gui);
         Show();
         gui.prepare(this);
+        SerialEvents.start(gui);
+        gui._logger.setInterfaces(this);
         closer.Interval = 50;
         closer.Tick += closeAlerts;
         closer.Start();
+    }
+
+    // On /dev/ttyS80 with panel number 5
+    public static Host onLine()
+    {
+        Host h = new Host();
+        h.gui.setPortExternally("/dev/ttyS80");
+        h.gui.setPanelNoExternally(5);
+        return h;
+    }
+
+    public void send()
+    {
+        find<Button>("sendButton").PerformClick();
     }
 
     public T find<T>(string name) where T : Control
@@ -64,7 +80,7 @@ class Host : Form, iComTransmitterListener
     {
         sendDataCalls++;
         gui._transmitter.byteListToSend = new List<byte>(data);
-        gui._transmitter.send(data.Length, nostart, startbyte);
+        gui._transmitter.send(data.Length, nostart, 0);
     }
 
     public void sendComplete()
@@ -77,12 +93,18 @@ class Host : Form, iComTransmitterListener
         config = data;
     }
 
+    public void toggleLog()
+    {
+        toggles++;
+    }
+
     protected override void Dispose(bool disposing)
     {
         if (disposing)
         {
             closer.Stop();
             gui.ClosePorts();
+            gui._logger.Dispose();
             Settings.loggerOn = false;
         }
         base.Dispose(disposing);

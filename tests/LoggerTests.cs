@@ -35,4 +35,19 @@ public class LoggerTests
             Assert.True(text.Contains("321") && text.EndsWith("A"), text);
         }
     }
+
+    [Fact]
+    public void closingTheLogWindowLeavesItToTheHostAndEndsTestMode()
+    {
+        using (Host h = new Host())
+        {
+            h.gui._logger.Show();
+            h.gui._logger.isTest.Checked = true;
+            h.gui._logger.Close();
+
+            Assert.Equal(1, h.toggles);
+            Assert.False(h.gui._logger.IsDisposed);
+            Assert.False(h.gui._logger.isTest.Checked);
+        }
+    }
 }
