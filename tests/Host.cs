@@ -67,7 +67,17 @@ class Host : Form, iComTransmitterListener, iLoggerListener
     // Closes each message box shown on any thread, keeping its text
     void closeAlerts(object sender, EventArgs e)
     {
-        foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+        Form[] forms;
+        try
+        {
+            forms = Application.OpenForms.Cast<Form>().ToArray();
+        }
+        catch (InvalidOperationException)
+        {
+            // a message box opened on another thread while the list was read: read it next tick
+            return;
+        }
+        foreach (Form f in forms)
         {
             if (f.GetType().Name != "MessageBoxForm" || !seen.Add(f))
                 continue;
