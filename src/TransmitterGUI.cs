@@ -175,7 +175,8 @@ namespace TransmitterLib
             }
 
             // The timer runs only while the ports are open. Both the timeout check and the
-            // deferred close depend on it.
+            // deferred close depend on it. A close asked for while the ports were closed is dropped.
+            closeSignal = false;
             timer.Start();
 
             return true;
@@ -189,8 +190,7 @@ namespace TransmitterLib
             _simTransmitter.closePort();
             enablePortConfig();
             // Unchecking raises checkBoxAllwaysOpen_CheckedChanged, which sets closeSignal. The
-            // timer is stopped just below, so that signal is acted on only after the timer is
-            // started again.
+            // timer is stopped just below, and OpenPorts clears that signal before starting it again.
             checkBoxAllwaysOpen.Checked = false;
 
             timer.Stop();

@@ -93,6 +93,29 @@ public class TransmitterGUITests
     }
 
     [Fact]
+    public void aSendAfterATimeoutWithStayConnectedCompletes()
+    {
+        using (Host h = Host.onLine())
+        using (Line line = new Line())
+        {
+            h.find<CheckBox>("checkBoxAllwaysOpen").Checked = true;
+            h.data = new byte[] { 1, 2, 3 };
+            h.send();
+            Assert.Equal(28, line.read(28).Length);
+            Assert.True(h.pump(() => h.alerts.Count > 0, 6000));
+            Assert.Equal(new[] { "Timeout" }, h.alerts);
+
+            h.send();
+            Assert.Equal(28, line.read(28).Length);
+            h.pump(() => false, 300);
+            line.write((byte)'T');
+            Assert.Equal(67, line.read(67).Length);
+            line.write((byte)'D');
+            Assert.True(h.pump(() => h.completes == 1));
+        }
+    }
+
+    [Fact]
     public void externalCallsChoosePortProgramDataAndAOneTimePanelNumber()
     {
         using (Host h = Host.onLine())
