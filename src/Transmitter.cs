@@ -560,7 +560,9 @@ namespace TransmitterLib
             }
             catch
             {
-
+                Functions.showUserAlert("Port write failed", "error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                gui.setClosePortSignal(true);
+                return;
             }
 
             // With "always open" checked, the state is reset and the port stays open. Otherwise
@@ -607,6 +609,9 @@ namespace TransmitterLib
             }
             catch
             {
+                Functions.showUserAlert("Port write failed", "error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                gui.setClosePortSignal(true);
+                return;
             }
 
             if (gui.checkBoxAllwaysOpen.Checked)
@@ -776,16 +781,16 @@ namespace TransmitterLib
 
             foreach (var v in oc)
             {
+                var _port1 = new SerialPort("COM1", 9600, Parity.None, 8, StopBits.One);
                 try
                 {
-                    var _port1 = new SerialPort("COM1", 9600, Parity.None, 8, StopBits.One);
                     _port1.ReadTimeout = 300;
                     _port1.WriteTimeout = 300;
                     openPortFOrDetection(((KeyValuePair<string, string>)v).Value, _port1);
                     sendDetectionData(_port1);
 
                     // With no reply, ReadByte times out after 300 ms and throws, and the catch
-                    // below moves on to the next port.
+                    // below closes the port and moves on to the next one.
                     if (_port1.ReadByte() == 'T')
                     {
                         Thread.Sleep(300);
@@ -806,6 +811,7 @@ namespace TransmitterLib
                 }
                 catch
                 {
+                    closePortDetection(_port1);
                 }
             }
             // When no panel is found, this pause holds the wait cursor for five seconds before

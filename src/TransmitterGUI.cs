@@ -420,8 +420,8 @@ namespace TransmitterLib
             }
 
             registryKey.Close();
-            comSelectionComboBox.DisplayMember = "Value";
-            comSelectionComboBox.ValueMember = "Key";
+            comSelectionComboBox.DisplayMember = "Key";
+            comSelectionComboBox.ValueMember = "Value";
             comSelectionComboBox.Font = new Font("Consolas", 7f);
 
             for (int i = 0; i < keys.Length; i++)
@@ -448,7 +448,7 @@ namespace TransmitterLib
         public void setSelectedTestCom(string s)
         {
             Functions.LogMethod("");
-            _logger.TestComSelectionComboBox.SelectedText = s;
+            _logger.TestComSelectionComboBox.SelectedIndex = _logger.TestComSelectionComboBox.Items.IndexOf(s);
 
         }
         public void detectTestPorts()

@@ -190,13 +190,14 @@ namespace TransmitterLib
                 return;
             }
             // More than 500 bytes waiting means the peer is running ahead of the acknowledgements.
-            // The port is closed, and the loops below then stop because IsOpen is false.
+            // The port is closed, the write count of the closed port is not read, and the loops
+            // below then stop because IsOpen is false.
             if (_port.BytesToRead > 500)
             {
                 Functions.showUserAlert(GetText(912), GetText(858), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 closePort();
             }
-            if (_port.BytesToWrite > 500)
+            else if (_port.BytesToWrite > 500)
             {
                 Functions.showUserAlert(GetText(958), GetText(858), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 closePort();
@@ -282,8 +283,9 @@ namespace TransmitterLib
             o[0] = 0;
             s = false;
             // Returns when no bytes are left to read. Packet state lives in fields, so a packet
-            // split across events carries on in the next event.
-            while ((sonlandir == false) && (s == false))
+            // split across events carries on in the next event. A reset ends the loop, and the
+            // call after it hands the bytes still waiting to the handshake branch.
+            while ((sonlandir == false) && (s == false) && (_handshakePhase == false))
             {
                 if (!_port.IsOpen)
                 {
@@ -327,8 +329,8 @@ namespace TransmitterLib
                     // The sum must match modulo 256. For example, data bytes 200 and 100 give 44.
                     if (_checksum[0] != i)
                     {
-                        // 69 asks for a resend and 68 acknowledges. Whichever was sent stays in o,
-                        // and the closing byte checks it.
+                        // 69 asks for a resend and 68 acknowledges. _resending keeps which was sent,
+                        // also when the closing byte comes in the next event, and that byte checks it.
                         o[0] = 69;
                         _resending = true;
                         _errorCount++;
@@ -390,7 +392,7 @@ namespace TransmitterLib
                 if (i == 255)
                 {
                     _gui._logger.SetLogText(GetText(1584), Color.Blue, LoggerId.simIn, true);
-                    if (o[0] != 69)
+                    if (_resending == false)
                     {
                         this.reset();
                     }
@@ -402,7 +404,7 @@ namespace TransmitterLib
                 else if (i == Functions.getint(GetText(1076)))
                 {
                     _gui._logger.SetLogText(GetText(1686), Color.Blue, LoggerId.simIn, true);
-                    if (o[0] == 69)
+                    if (_resending == true)
                     {
                         _gui._logger.SetLogText(GetText(1640), Color.Red, LoggerId.simIn, true);
                     }
@@ -411,6 +413,10 @@ namespace TransmitterLib
                 // arrives.
                 _packetByteCount = 0;
                 _packetStarted = false;
+            }
+            if (_handshakePhase == true)
+            {
+                portTestReceive_DataReceived(sender, e);
             }
         }
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -66,6 +68,33 @@ public class TransmitterGUITests
 
             Assert.Equal("/dev/ttyS82", h.gui.getSelectedCom());
             Assert.True(h.pump(() => File.ReadAllText(Environment.GetEnvironmentVariable("PANEL_LOG")).Contains("5 bytes ff ff ff ff ff ")));
+        }
+    }
+
+    [DllImport("libc")]
+    static extern int readlink(string path, byte[] buffer, int size);
+
+    static string target(string path)
+    {
+        byte[] buffer = new byte[256];
+        int length = readlink(path, buffer, buffer.Length);
+        return length < 0 ? null : Encoding.ASCII.GetString(buffer, 0, length);
+    }
+
+    [Fact]
+    public void listClosesAPortWhoseLineStaysSilent()
+    {
+        using (Host h = new Host())
+        using (Line line = new Line())
+        {
+            ComboBox ports = h.find<ComboBox>("comSelectionComboBox");
+            ports.Items.Remove(ports.Items.Cast<KeyValuePair<string, string>>().First(p => p.Value == "/dev/ttyS82"));
+            h.find<Button>("buttonDetectPort").PerformClick();
+
+            Assert.Equal(18, line.read(18).Length);
+            Assert.Equal("-1", h.gui.getSelectedCom());
+            string device = target("/dev/ttyS80");
+            Assert.DoesNotContain(Directory.GetFileSystemEntries("/proc/self/fd"), fd => target(fd) == device);
         }
     }
 

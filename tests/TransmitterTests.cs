@@ -121,6 +121,29 @@ public class TransmitterTests
         }
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void aPlainOrMahyaCubukSendWhoseWriteFailsIsNotCompleted(bool mahyaCubuk)
+    {
+        using (Host h = Host.onLine())
+        using (Line line = new Line())
+        {
+            h.gui.noProtocol(true);
+            h.gui.mahyaCubuk(mahyaCubuk);
+            // more than the line holds while nobody reads it, so a write times out
+            h.data = new byte[1 << 20];
+            h.send();
+
+            Assert.True(h.pump(() => h.alerts.Count > 0 && !h.gui._transmitter.isPortOpen(), 10000));
+            Assert.Equal(new[] { "Port write failed" }, h.alerts);
+            Assert.Equal(0, h.completes);
+            while (line.read(4096, 300).Length > 0)
+            {
+            }
+        }
+    }
+
     [Fact]
     public void configRequestsReachThePanelAndItsReplyTheListener()
     {
