@@ -234,16 +234,16 @@ namespace TransmitterLib
             // handler, once the panel answers 'T'.
             byte[] buf = getStartupProtocol(prog14, startupbyte);
             bytes = new byte[buf.Length + 10];
-            bytes[0] = StringToByteArray("FE")[0];
-            bytes[1] = StringToByteArray("FE")[0];
-            bytes[2] = StringToByteArray("FE")[0];
-            bytes[3] = StringToByteArray("FE")[0];
-            bytes[4] = StringToByteArray("FE")[0];
-            bytes[5] = StringToByteArray("FF")[0];
-            bytes[6] = StringToByteArray("FF")[0];
-            bytes[7] = StringToByteArray("FF")[0];
-            bytes[8] = StringToByteArray("FF")[0];
-            bytes[9] = StringToByteArray("FF")[0];
+            bytes[0] = 0xFE;
+            bytes[1] = 0xFE;
+            bytes[2] = 0xFE;
+            bytes[3] = 0xFE;
+            bytes[4] = 0xFE;
+            bytes[5] = 0xFF;
+            bytes[6] = 0xFF;
+            bytes[7] = 0xFF;
+            bytes[8] = 0xFF;
+            bytes[9] = 0xFF;
 
             int i;
             for (i = 0; i < buf.Length; i++)
@@ -375,7 +375,7 @@ namespace TransmitterLib
             bytes[4] = (byte)'D';
             bytes[5] = (byte)'M';
             bytes[6] = (byte)'H';
-            bytes[7] = (byte)11;
+            bytes[7] = 11;
             bytes[8] = (byte)(dt.Year / 1000);
             bytes[9] = (byte)(dt.Year / 100 % 10);
             bytes[10] = (byte)(dt.Year % 100 / 10);
@@ -499,16 +499,16 @@ namespace TransmitterLib
             _count += Settings.packetSize;
 
             //----------------send end marker
-            byte[] newcheck = new byte[1];
+            byte[] endMarker = new byte[1];
             if (isLastPacket())
-                newcheck[0] = 255;
+                endMarker[0] = 255;
             else
-                newcheck[0] = 254;
+                endMarker[0] = 254;
             try
             {
-                gui._logger.SetLogText(newcheck[0], Color.Blue, LoggerId.pcOut);
+                gui._logger.SetLogText(endMarker[0], Color.Blue, LoggerId.pcOut);
                 gui._logger.SetLogText("-", Color.Blue, LoggerId.pcOut, true);
-                _port.Write(newcheck, 0, 1);
+                _port.Write(endMarker, 0, 1);
             }
             catch (Exception)
             {
@@ -600,7 +600,7 @@ namespace TransmitterLib
                 }
                 if (!noStart)
                 {
-                    bytes[byteListToSend.Count] = (byte)255;
+                    bytes[byteListToSend.Count] = 255;
                     gui._logger.SetLogText(255, Color.Blue, LoggerId.pcOut);
                     gui._logger.SetLogText("-", Color.Blue, LoggerId.pcOut, true);
 
@@ -648,7 +648,7 @@ namespace TransmitterLib
         {
             // The wait lets the panel's whole reply arrive. The loop below stops at the first
             // moment the input buffer is empty.
-            System.Threading.Thread.Sleep(200);
+            Thread.Sleep(200);
             List<byte> byteList = new List<byte>();
             if (!_port.IsOpen) return;
             while (_port.IsOpen)
@@ -786,7 +786,7 @@ namespace TransmitterLib
                 {
                     _port1.ReadTimeout = 300;
                     _port1.WriteTimeout = 300;
-                    openPortFOrDetection(((KeyValuePair<string, string>)v).Value, _port1);
+                    openPortForDetection(((KeyValuePair<string, string>)v).Value, _port1);
                     sendDetectionData(_port1);
 
                     // With no reply, ReadByte times out after 300 ms and throws, and the catch
@@ -822,7 +822,7 @@ namespace TransmitterLib
         }
 
 
-        private void openPortFOrDetection(string s, SerialPort _port1)
+        private void openPortForDetection(string s, SerialPort _port1)
         {
             try
             {
@@ -858,7 +858,7 @@ namespace TransmitterLib
         private void sendDetectionData(SerialPort _port1)
         {
             byte[] bytes;
-            Functions.LogMethod("eeeeeeeeeeeee");
+            Functions.LogMethod("sendDetectionData");
             Thread.Sleep(200);
             if (!_port1.IsOpen)
             {
@@ -866,12 +866,12 @@ namespace TransmitterLib
             }
             // Uses the same startup header as a real send, with 0 as the start byte, so a panel
             // replies with its normal 'T'.
-            bytes = getStartupProtocol(prog14, Functions.getint("0"));
+            bytes = getStartupProtocol(prog14, 0);
             try
             {
                 _port1.Write(bytes, 0, bytes.Length);
             }
-            catch {; }
+            catch { }
         }
 
     }
