@@ -46,22 +46,19 @@ namespace TransmitterLib
             // Port name and baud rate are only placeholders here; openPort replaces both from the
             // GUI before opening.
             _port = new SerialPort(GetText(804), 9600, Parity.None, 8, StopBits.One);
-            {
-                SerialPort withBlock = _port;
-                withBlock.DataReceived += new SerialDataReceivedEventHandler(this.portTestReceive_DataReceived);
-                withBlock.ReadBufferSize = 1024;
-                withBlock.WriteBufferSize = 1024;
-                // A short read timeout keeps ReadByte from holding the DataReceived thread when
-                // the buffer empties mid-loop.
-                withBlock.ReadTimeout = 10;
-                withBlock.WriteTimeout = 500;
-            }
+            _port.DataReceived += new SerialDataReceivedEventHandler(this.portTestReceive_DataReceived);
+            _port.ReadBufferSize = 1024;
+            _port.WriteBufferSize = 1024;
+            // A short read timeout keeps ReadByte from holding the DataReceived thread when
+            // the buffer empties mid-loop.
+            _port.ReadTimeout = 10;
+            _port.WriteTimeout = 500;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void testByteReceived(int b, bool resend)
         {
-            if ((resend == false))
+            if (resend == false)
             {
                 _logColor = Color.AntiqueWhite;
             }
@@ -171,13 +168,12 @@ namespace TransmitterLib
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void portTestReceive_DataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
+        private void portTestReceive_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             int i = 0;
             int b = 0;
-            byte[] o = null;
-            byte[] c = null;
-            bool s = false;
+            byte[] reply = null;
+            byte[] handshakeReply = null;
             if (sonlandir == true)
             {
                 return;
@@ -253,10 +249,10 @@ namespace TransmitterLib
                                     _headerComplete = true;
                                     _handshakePhase = false;
                                     _gui._logger.SetLogText(GetText(1256), Color.YellowGreen, LoggerId.simIn, true);
-                                    c = new byte[1];
-                                    c[0] = 84;
-                                    _port.Write(c, 0, 1);
-                                    _gui._logger.SetLogText(c[0], Color.Orange, LoggerId.simOut);
+                                    handshakeReply = new byte[1];
+                                    handshakeReply[0] = 84;
+                                    _port.Write(handshakeReply, 0, 1);
+                                    _gui._logger.SetLogText(handshakeReply[0], Color.Orange, LoggerId.simOut);
                                     _gui._logger.SetLogText(GetText(1302), Color.Orange, LoggerId.simOut, true);
                                 }
                             }
@@ -279,13 +275,12 @@ namespace TransmitterLib
                 return;
             }
             _gui._logger.SetLogText(GetText(1356) + _eventCount, Color.Violet, LoggerId.simIn, true);
-            o = new byte[1];
-            o[0] = 0;
-            s = false;
+            reply = new byte[1];
+            reply[0] = 0;
             // Returns when no bytes are left to read. Packet state lives in fields, so a packet
             // split across events carries on in the next event. A reset ends the loop, and the
             // call after it hands the bytes still waiting to the handshake branch.
-            while ((sonlandir == false) && (s == false) && (_handshakePhase == false))
+            while ((sonlandir == false) && (_handshakePhase == false))
             {
                 if (!_port.IsOpen)
                 {
@@ -331,7 +326,7 @@ namespace TransmitterLib
                     {
                         // 69 asks for a resend and 68 acknowledges. _resending keeps which was sent,
                         // also when the closing byte comes in the next event, and that byte checks it.
-                        o[0] = 69;
+                        reply[0] = 69;
                         _resending = true;
                         _errorCount++;
                         // After the sixth mismatch in a row, all state is reset and the
@@ -343,7 +338,7 @@ namespace TransmitterLib
                     }
                     else
                     {
-                        o[0] = 68;
+                        reply[0] = 68;
                         _resending = false;
                         _errorCount = 0;
                     }
@@ -352,13 +347,13 @@ namespace TransmitterLib
                     _checksum[0] = 0;
                     try
                     {
-                        _port.Write(o, 0, 1);
+                        _port.Write(reply, 0, 1);
                     }
                     catch (Exception)
                     {
                         Functions.showUserAlert(GetText(1482), GetText(858), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
-                    _gui._logger.SetLogText(o[0], Color.Purple, LoggerId.simOut);
+                    _gui._logger.SetLogText(reply[0], Color.Purple, LoggerId.simOut);
                     _gui._logger.SetLogText(GetText(1538), Color.Purple, LoggerId.simOut, true);
                     continue;
                 }
