@@ -66,7 +66,7 @@ namespace TransmitterLib
         }
         private void Timer_Tick(object sender, EventArgs eArgs)
         {
-            if (sender == (object)timer)
+            if (sender == timer)
             {
                 processTimer();
             }
@@ -307,7 +307,7 @@ namespace TransmitterLib
             // 0 is English and 1 is Turkish.
             foreach (var entry in Functions.langs)
             {
-                Control[] control = (this.Controls).Find(entry.Key, true);
+                Control[] control = this.Controls.Find(entry.Key, true);
 
                 if (control.Length == 0)
                     continue;
@@ -414,7 +414,6 @@ namespace TransmitterLib
             {
                 string s = registryKey.GetValue(valueNames[i]).ToString();
                 byte[] char_tmp = new System.Text.ASCIIEncoding().GetBytes(s);
-                s = "";
                 for (int j = 0; j < char_tmp.Length; j++)
                     keys[i] += (char)char_tmp[j];
             }
@@ -435,14 +434,14 @@ namespace TransmitterLib
 
                 // The display text combines the port name with up to 8 characters taken from the
                 // device path after the last backslash.
-                string the_last_port_that_is_not_sure_if_available = valueNames[i].Substring(index + 1);
+                string deviceName = valueNames[i].Substring(index + 1);
 
-                if (the_last_port_that_is_not_sure_if_available.Length > 8)
-                    the_last_port_that_is_not_sure_if_available = the_last_port_that_is_not_sure_if_available.Substring(0, 8);
+                if (deviceName.Length > 8)
+                    deviceName = deviceName.Substring(0, 8);
 
                 // The Key is the display text and the Value is the port name. getSelectedCom and
                 // setPortExternally match on Value.
-                comSelectionComboBox.Items.Add(new KeyValuePair<string, string>(keys[i] + " -> " + the_last_port_that_is_not_sure_if_available + "", keys[i]));
+                comSelectionComboBox.Items.Add(new KeyValuePair<string, string>(keys[i] + " -> " + deviceName, keys[i]));
             }
         }
         public void setSelectedTestCom(string s)
@@ -643,7 +642,7 @@ namespace TransmitterLib
         private void ComSelectionComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
         }
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonDetectPort_Click(object sender, EventArgs e)
         {
             comSelectionComboBox.SelectedItem = _transmitter.detectPort(comSelectionComboBox.Items);
         }
@@ -660,7 +659,7 @@ namespace TransmitterLib
             sendButton.Height = (int)(sendButton.Height * 1.5f);
         }
 
-        private void button2_Click(object sender, System.EventArgs e)
+        private void buttonWebsite_Click(object sender, System.EventArgs e)
         {
             try
             {
@@ -735,7 +734,7 @@ namespace TransmitterLib
             this.buttonWebsite.TabIndex = 63;
             this.buttonWebsite.Text = "...";
             this.buttonWebsite.UseVisualStyleBackColor = true;
-            this.buttonWebsite.Click += new System.EventHandler(this.button2_Click);
+            this.buttonWebsite.Click += new System.EventHandler(this.buttonWebsite_Click);
             // 
             // buttonRequestConfig2
             // 
@@ -771,7 +770,7 @@ namespace TransmitterLib
             this.buttonDetectPort.TabIndex = 60;
             this.buttonDetectPort.Text = "LST";
             this.buttonDetectPort.UseVisualStyleBackColor = true;
-            this.buttonDetectPort.Click += new System.EventHandler(this.button1_Click);
+            this.buttonDetectPort.Click += new System.EventHandler(this.buttonDetectPort_Click);
             // 
             // labelStatus
             // 
